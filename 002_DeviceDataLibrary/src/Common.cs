@@ -1,0 +1,11 @@
+namespace DeviceDataLibrary
+{
+    public abstract class Common
+    {
+        #region Properties
+
+        public abstract string Filename { get; set; }
+
+        #endregion
+    }
+}
