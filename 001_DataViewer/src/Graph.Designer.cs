@@ -29,6 +29,7 @@ namespace DataViewer
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
+			System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea1 = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
 			System.Windows.Forms.DataVisualization.Charting.Series series1 = new System.Windows.Forms.DataVisualization.Charting.Series();
 			this.chartCurrent = new System.Windows.Forms.DataVisualization.Charting.Chart();
 			this.menuStrip1 = new System.Windows.Forms.MenuStrip();
@@ -49,10 +50,13 @@ namespace DataViewer
 			// 
 			// chartCurrent
 			// 
+			chartArea1.Name = "ChartArea1";
+			this.chartCurrent.ChartAreas.Add(chartArea1);
 			this.chartCurrent.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.chartCurrent.Enabled = false;
 			this.chartCurrent.Location = new System.Drawing.Point(0, 29);
 			this.chartCurrent.Name = "chartCurrent";
+			series1.ChartArea = "ChartArea1";
 			series1.Name = "Series1";
 			this.chartCurrent.Series.Add(series1);
 			this.chartCurrent.Size = new System.Drawing.Size(791, 502);

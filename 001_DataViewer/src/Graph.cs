@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
+using DeviceDataLibrary;
 
 namespace DataViewer
 {
@@ -9,6 +11,39 @@ namespace DataViewer
 		{
 			InitializeComponent();
 			chartCurrent.SuppressExceptions = true;
+		}
+
+		private string mFilename = null;
+
+		/// <summary>
+		/// Shows the measurement file's spectrum, with its range in the axis boxes.
+		/// </summary>
+		public Graph(string aFilename) : this()
+		{
+			mFilename = aFilename;
+			Measurement m = UpdateGraph();
+			if (m != null && m.AbsorbanceSpectra.Length > 0)
+			{
+				IgnoreAxisChange = true;
+				mnuXAxisMin.Text = m.InterpolatedWavelengths.Min().ToString();
+				mnuXAxisMax.Text = m.InterpolatedWavelengths.Max().ToString();
+				mnuYAxisMin.Text = m.AbsorbanceSpectra.Min().ToString();
+				mnuYAxisMax.Text = m.AbsorbanceSpectra.Max().ToString();
+				IgnoreAxisChange = false;
+			}
+		}
+
+		/// <summary>
+		/// Loads the file and draws its absorbance spectrum; a file that doesn't load leaves the chart as it is.
+		/// </summary>
+		private Measurement UpdateGraph()
+		{
+			Measurement m = MeasurementDataUtils.LoadMeasurement(mFilename);
+			if (m != null)
+			{
+				chartCurrent.Series[0].Points.DataBindXY(m.InterpolatedWavelengths, m.AbsorbanceSpectra);
+			}
+			return m;
 		}
 
 		public bool IgnoreAxisChange = false;
@@ -31,12 +66,13 @@ namespace DataViewer
 		{
 			if (mnuUpdateAutomatically.Checked)
 			{
+				UpdateGraph();
 			}
 		}
 
 		private void mnuUpdateAutomatically_Click(object sender, EventArgs e)
 		{
-
+			timer1.Enabled = mnuUpdateAutomatically.Checked;
 		}
 	}
 }
