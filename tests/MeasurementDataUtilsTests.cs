@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DeviceDataLibrary;
@@ -24,7 +25,8 @@ namespace DataViewer.Tests
             string file = Path.GetTempFileName();
             new MeasurementFileWriter().Write(file);
 
-            Measurement m = MeasurementDataUtils.LoadMeasurements(new[] { file, file + ".missing" })[0];
+            List<Measurement> loaded = MeasurementDataUtils.LoadMeasurements(new[] { file, file + ".missing" });
+            Measurement m = loaded[0];
 
             Assert.Equal(Path.GetFileName(file), m.Filename);
             Assert.Equal("Wheat", m.ModelName);
@@ -50,7 +52,7 @@ namespace DataViewer.Tests
             Assert.Equal("12,", m.ShutterOpenAutomaticIntegrationHuntIntTimes);
             Assert.Equal(new[] { "Tray" }, m.ModelMacroNames);
             Assert.Equal(new[] { "A1" }, m.ModelMacroValues);
-            Assert.Null(MeasurementDataUtils.LoadMeasurements(new[] { file, file + ".missing" })[1]);
+            Assert.Null(loaded[1]);
         }
 
         [Fact]

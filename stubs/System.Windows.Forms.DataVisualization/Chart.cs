@@ -100,6 +100,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
         internal Chart mChart;
 
         public string Name { get { return mName; } set { mName = value; } }
+
+        internal void Invalidate()
+        {
+            if (mChart != null)
+            {
+                mChart.Invalidate();
+            }
+        }
     }
 
     public class ChartNamedElementCollection<T> : Collection<T> where T : ChartNamedElement
@@ -132,14 +140,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public Axis AxisX { get { return mAxisX; } }
         public Axis AxisY { get { return mAxisY; } }
-
-        internal void Invalidate()
-        {
-            if (mChart != null)
-            {
-                mChart.Invalidate();
-            }
-        }
     }
 
     public class Axis
@@ -223,10 +223,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 }
                 Add(new DataPoint(Convert.ToDouble(x), Convert.ToDouble(y.Current)));
             }
-            if (mSeries.mChart != null)
-            {
-                mSeries.mChart.Invalidate();
-            }
+            mSeries.Invalidate();
         }
     }
 }
