@@ -147,14 +147,13 @@ namespace DataViewer.Tests
         public void Export_WritesHeaderAndOneRowPerVersion3File()
         {
             string[] files = { Path.GetTempFileName(), Path.GetTempFileName() };
-            foreach (string file in files)
-            {
-                new MeasurementFileWriter { Version = 3, TransformSpectra = false }.Write(file);
-            }
+            new MeasurementFileWriter { Version = 3, TransformSpectra = false }.Write(files[0]);
+            new MeasurementFileWriter { Version = 3, TransformSpectra = false, FirstWavelength = 306, WavelengthCount = 20, C = new[] { 299f, 3f, 0f, 0f } }.Write(files[1]);
 
             string[][] Export(int aSpectraId)
             {
                 string output = Path.GetTempFileName();
+                File.WriteAllText(output, new string('x', 100000));
                 MeasurementDataUtils.Export(output, aSpectraId, files);
                 string[] lines = File.ReadAllText(output).Split(new[] { "\r\n" }, StringSplitOptions.None);
                 Assert.Equal(4, lines.Length);
@@ -183,6 +182,9 @@ namespace DataViewer.Tests
             Assert.Equal(interpolated[0].Length, interpolated[1].Length);
             Assert.Equal(new[] { "0", "0", "0", "0", "0", "0.25", "1.25" }, interpolated[1].Skip(11).Take(7));
             Assert.Equal("301.00000000", interpolated[1][5]);
+            Assert.Equal(interpolated[0].Length, interpolated[2].Length);
+            Assert.Equal(new[] { "299.00000000", "0", "0.25", "1.25" }, interpolated[2].Skip(5).Take(1).Concat(interpolated[2].Skip(17).Take(3)));
+            Assert.Equal(interpolated[1], Export(7)[1]);
         }
     }
 }

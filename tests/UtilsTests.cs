@@ -25,17 +25,10 @@ namespace DataViewer.Tests
 
             Assert.All(result.Skip(4).Take(10), v => Assert.Equal(1f, v, 3));
             Assert.Equal(0f, result[3]);
-        }
 
-        [Fact]
-        public void Smoothed2ndDerivative2_DividesByTheFilter()
-        {
-            float[] ones = Enumerable.Repeat(1f, 20).ToArray();
-            float[] result = new float[20];
-
-            Utils.CalculateSmoothed2ndDerivativeAbsorbanceSpectra2(result, ones);
-
-            Assert.Equal(924 * (2 * (1 / 28.0 + 1 / 7.0 - 1 / 8.0 - 1 / 17.0) - 1 / 20.0), result[4], 2);
+            float[] result2 = new float[20];
+            Utils.CalculateSmoothed2ndDerivativeAbsorbanceSpectra2(result2, parabola);
+            Assert.Equal(result, result2);
         }
 
         [Fact]

@@ -227,9 +227,11 @@ namespace DeviceDataLibrary
             Measurement m;
             try
             {
-                FileStream fs = File.Open(aFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
-                m = LoadMeasurement(Path.GetFileName(aFilename), fs, 0);
-                fs.Close();
+                using (FileStream fs = File.Open(aFilename, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    m = LoadMeasurement(Path.GetFileName(aFilename), fs, 0);
+                    fs.Close();
+                }
             }
             catch
             {
@@ -938,10 +940,11 @@ namespace DeviceDataLibrary
 
         public static void Export(string aOutputFileName, int aSpectraID, string[] aFiles)
         {
+            FileStream fs = null;
             try
             {
                 int fileVersion = DetectVersion(aFiles[0]);
-                FileStream fs = File.OpenWrite(aOutputFileName);
+                fs = File.Create(aOutputFileName);
                 streamWriter = new StreamWriter(fs);
 
                 LoadLinearInterpolationData(aFiles[0]);
@@ -1087,6 +1090,10 @@ namespace DeviceDataLibrary
             catch (Exception e)
             {
                 Console.WriteLine("Exception encountered: " + e.ToString());
+                if (fs != null)
+                {
+                    streamWriter.Close();
+                }
             }
         }
 
@@ -1096,6 +1103,7 @@ namespace DeviceDataLibrary
         /// <param name="aSpectraToSave">-2 generic info file, -1 detailed info, 0-11 spectra</param>
         private static void ExportData(string aFilename, int aSpectraToSave)
         {
+            LoadLinearInterpolationData(aFilename);
             FileStream fs = File.Open(aFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
 
             int dataVersion = fs.ReadByte();
@@ -1118,7 +1126,7 @@ namespace DeviceDataLibrary
                     longValue = BitConverter.ToInt64(timestamp, 0);
                     longValue += DateTime.Parse("01/01/1601 00:00:00").Ticks;
                     dt = new DateTime(longValue);
-                    if ((dt.Ticks < new DateTime(2012, 1, 1).Ticks) || (dt.Ticks > new DateTime(2020, 1, 1).Ticks))
+                    if ((dt.Ticks < new DateTime(2012, 1, 1).Ticks) || (dt.Ticks > DateTime.UtcNow.Ticks))
                     {
                         throw new Exception("Error!");
                     }
@@ -1180,7 +1188,7 @@ namespace DeviceDataLibrary
                             streamWriter.Write((float)BitConverter.ToSingle(newData2, 0));
                             streamWriter.Write(",");
                         }
-                        catch (Exception ex) { }
+                        catch (Exception ex) { streamWriter.Write("NaN,NaN,NaN,"); }
                     }
                     if (count == 0)
                     {
@@ -1437,6 +1445,11 @@ namespace DeviceDataLibrary
                         // RAW .. 8Bit + interpolated x2
                         fs.Seek(256 * 4 * 5, SeekOrigin.Current);
                         fs.Seek((int)(sizeof(float) * interpolatedWavelengths.Length * 2), SeekOrigin.Current);
+                    }
+                    else if (aSpectraToSave == (int)ScanTypes.InterpolatedAbsorbanceSpectra)
+                    {
+                        // RAW .. 8Bit, the absorbance comes first of the interpolated
+                        fs.Seek(256 * 4 * 5, SeekOrigin.Current);
                     }
                     else
                     {

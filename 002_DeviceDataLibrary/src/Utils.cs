@@ -29,7 +29,7 @@ namespace DeviceDataLibrary
         public static void CalculateSmoothed2ndDerivativeAbsorbanceSpectra(float[] smoothedDerivativeAbsorbanceSpectra, float[] absorbanceSpectra)
         {
             float[] sgf = { (float)-0.021645021645021644, (float)-0.018398268398268396, (float)-0.008658008658008658, (float)0.0075757575757575754, (float)0.030303030303030304, (float)0.030303030303030304, (float)0.0075757575757575754, (float)-0.008658008658008658, (float)-0.018398268398268396 };
-            for (int pixelNumber = 0; pixelNumber < (absorbanceSpectra.Length - sgf.Length); ++pixelNumber)
+            for (int pixelNumber = 0; pixelNumber <= (absorbanceSpectra.Length - sgf.Length); ++pixelNumber)
             {
                 for (int delta = 1; delta <= 4; ++delta)
                 {                    
@@ -55,14 +55,14 @@ namespace DeviceDataLibrary
                               (float)-0.018398268398268396               
                           };
             
-            for (int pixelNumber = 0; pixelNumber < (absorbanceSpectra.Length - sgf.Length); ++pixelNumber)
+            for (int pixelNumber = 0; pixelNumber <= (absorbanceSpectra.Length - sgf.Length); ++pixelNumber)
             {
                 for (int delta = 1; delta <= 4; ++delta)
                 {
-                    smoothedDerivativeAbsorbanceSpectra[pixelNumber + 4] += absorbanceSpectra[pixelNumber + (delta - 1)] / sgf[4 - (delta - 1)];
-                    smoothedDerivativeAbsorbanceSpectra[pixelNumber + 4] += absorbanceSpectra[pixelNumber + delta + 4] / sgf[9 - delta];
+                    smoothedDerivativeAbsorbanceSpectra[pixelNumber + 4] += absorbanceSpectra[pixelNumber + (delta - 1)] * sgf[4 - (delta - 1)];
+                    smoothedDerivativeAbsorbanceSpectra[pixelNumber + 4] += absorbanceSpectra[pixelNumber + delta + 4] * sgf[9 - delta];
                 }
-                smoothedDerivativeAbsorbanceSpectra[pixelNumber + 4] += absorbanceSpectra[pixelNumber + 4] / sgf[0];               
+                smoothedDerivativeAbsorbanceSpectra[pixelNumber + 4] += absorbanceSpectra[pixelNumber + 4] * sgf[0];               
             }
             sgf = null;
         }
