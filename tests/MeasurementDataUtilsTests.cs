@@ -183,7 +183,8 @@ namespace DataViewer.Tests
             Assert.Equal(new[] { "0", "0", "0", "0", "0", "0.25", "1.25" }, interpolated[1].Skip(11).Take(7));
             Assert.Equal("301.00000000", interpolated[1][5]);
             Assert.Equal(interpolated[0].Length, interpolated[2].Length);
-            Assert.Equal(new[] { "299.00000000", "0", "0.25", "1.25" }, interpolated[2].Skip(5).Take(1).Concat(interpolated[2].Skip(17).Take(3)));
+            Assert.Equal(new[] { "0", "0.25", "1.25" }, interpolated[2].Skip(17).Take(3));
+            Assert.Equal("299.00000000", interpolated[2][5]);
             Assert.Equal(interpolated[1], Export(7)[1]);
         }
     }

@@ -1103,8 +1103,9 @@ namespace DeviceDataLibrary
         /// <param name="aSpectraToSave">-2 generic info file, -1 detailed info, 0-11 spectra</param>
         private static void ExportData(string aFilename, int aSpectraToSave)
         {
-            LoadLinearInterpolationData(aFilename);
             FileStream fs = File.Open(aFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
+            LoadLinearInterpolationData(fs, 0);
+            fs.Seek(0, SeekOrigin.Begin);
 
             int dataVersion = fs.ReadByte();
             if (dataVersion == 3)
