@@ -16,10 +16,10 @@ namespace DeviceDataLibrary
             else if (s2.Equals(string.Empty)) return 1;
 
             //special case
-            bool s1Special = System.Char.IsLetterOrDigit(s1, 0);
-            bool s2Special = System.Char.IsLetterOrDigit(s2, 0);
-            if (s1Special && !s2Special) return 1;
-            if (!s1Special && s2Special) return -1;
+            bool s1LetterOrDigit = System.Char.IsLetterOrDigit(s1, 0);
+            bool s2LetterOrDigit = System.Char.IsLetterOrDigit(s2, 0);
+            if (s1LetterOrDigit && !s2LetterOrDigit) return 1;
+            if (!s1LetterOrDigit && s2LetterOrDigit) return -1;
 
             int i1 = 0, i2 = 0;                 // Current index
             int r;                              // Temp result
@@ -76,28 +76,28 @@ namespace DeviceDataLibrary
             int e2 = i2;
             int nzStart1 = i1;
             int nzStart2 = i2;
-            ScanNumEnd(s1, i1, ref nzStart1, ref e1);
-            ScanNumEnd(s2, i2, ref nzStart2, ref e2);
+            ScanNumEnd(s1, i1, ref e1, ref nzStart1);
+            ScanNumEnd(s2, i2, ref e2, ref nzStart2);
 
             int start1 = i1;
-            i1 = nzStart1 - 1;
+            i1 = e1 - 1;
             int start2 = i2;
-            i2 = nzStart2 - 1;
+            i2 = e2 - 1;
 
-            int nzl1 = nzStart1 - e1;
-            int nzl2 = nzStart2 - e2;
+            int nzl1 = e1 - nzStart1;
+            int nzl2 = e2 - nzStart2;
 
             if (nzl1 < nzl2) return -1;
             if (nzl1 > nzl2) return 1;
 
-            for (int j1 = e1, j2 = e2; j1 <= i1; j1++, j2++)
+            for (int j1 = nzStart1, j2 = nzStart2; j1 <= i1; j1++, j2++)
             {
                 int r = s1[j1].CompareTo(s2[j2]);
                 if (r != 0) return r;
             }
             // If all the nonzero digits match, the string with more zeroes is smaller
-            int z1 = nzStart1 - start1;
-            int z2 = nzStart2 - start2;
+            int z1 = e1 - start1;
+            int z2 = e2 - start2;
             if (z1 == z2) return 0;
             if (z1 > z2) return -1;
             return 1;
