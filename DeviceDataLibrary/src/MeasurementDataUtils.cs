@@ -120,7 +120,7 @@ namespace DeviceDataLibrary
 
             int FileVersion = fs.ReadByte();
 
-            //filename
+            //model name
             fs.Seek(8, SeekOrigin.Current);//skip over the 64bit timestamp
             int nameLength = fs.ReadByte();
             fs.Seek(nameLength, SeekOrigin.Current);
@@ -693,26 +693,26 @@ namespace DeviceDataLibrary
             if (m.FileVersion <= 4)
             {
                 //voltages 117-
-                byte[] voltageZXX = new byte[4];
-                fs.Read(voltageZXX, 0, 4);
-                m.LampOnShutterOpenLampVoltage = (float)BitConverter.ToSingle(voltageZXX, 0);
+                byte[] lampVoltage = new byte[4];
+                fs.Read(lampVoltage, 0, 4);
+                m.LampOnShutterOpenLampVoltage = (float)BitConverter.ToSingle(lampVoltage, 0);
 
-                voltageZXX = new byte[4];
-                fs.Read(voltageZXX, 0, 4);
-                m.LampOnShutterClosedLampVoltage = (float)BitConverter.ToSingle(voltageZXX, 0);
+                lampVoltage = new byte[4];
+                fs.Read(lampVoltage, 0, 4);
+                m.LampOnShutterClosedLampVoltage = (float)BitConverter.ToSingle(lampVoltage, 0);
 
-                voltageZXX = new byte[4];
-                fs.Read(voltageZXX, 0, 4);
-                m.LampOffShutterOpenLampVoltage = (float)BitConverter.ToSingle(voltageZXX, 0);
+                lampVoltage = new byte[4];
+                fs.Read(lampVoltage, 0, 4);
+                m.LampOffShutterOpenLampVoltage = (float)BitConverter.ToSingle(lampVoltage, 0);
 
-                voltageZXX = new byte[4];
-                fs.Read(voltageZXX, 0, 4);
-                m.LampOffShutterClosedLampVoltage = (float)BitConverter.ToSingle(voltageZXX, 0);
+                lampVoltage = new byte[4];
+                fs.Read(lampVoltage, 0, 4);
+                m.LampOffShutterClosedLampVoltage = (float)BitConverter.ToSingle(lampVoltage, 0);
 
                 //saturation
-                byte[] newData33Sat = new byte[4];
-                fs.Read(newData33Sat, 0, 4);
-                m.SaturationLevel = (float)BitConverter.ToSingle(newData33Sat, 0);
+                byte[] saturation = new byte[4];
+                fs.Read(saturation, 0, 4);
+                m.SaturationLevel = (float)BitConverter.ToSingle(saturation, 0);
 
              
             }
@@ -816,9 +816,9 @@ namespace DeviceDataLibrary
             int softwareVersionLen = fs.ReadByte();
             if (softwareVersionLen > 0)
             {
-                byte[] state2 = new byte[softwareVersionLen];
-                fs.Read(state2, 0, softwareVersionLen);
-                m.SoftwareVersion = Encoding.UTF8.GetString(state2);
+                byte[] softwareVersionData = new byte[softwareVersionLen];
+                fs.Read(softwareVersionData, 0, softwareVersionLen);
+                m.SoftwareVersion = Encoding.UTF8.GetString(softwareVersionData);
             }
 
             m.HardwareVersion = (byte)fs.ReadByte();
@@ -1113,10 +1113,10 @@ namespace DeviceDataLibrary
                 byte[] timestamp = new byte[8];
                 fs.Read(timestamp, 0, 8);
 
-                int filenameLen = fs.ReadByte();
-                byte[] filename = new byte[filenameLen];
-                fs.Read(filename, 0, filenameLen);
-                string acc = System.Text.Encoding.UTF8.GetString(filename);
+                int modelNameLength = fs.ReadByte();
+                byte[] modelNameData = new byte[modelNameLength];
+                fs.Read(modelNameData, 0, modelNameLength);
+                string modelName = System.Text.Encoding.UTF8.GetString(modelNameData);
                 streamWriter.Write(Path.GetFileName(aFilename) + ",");
 
                 long longValue = 0;
@@ -1139,24 +1139,24 @@ namespace DeviceDataLibrary
                     streamWriter.Write(ifi.LastWriteTime.ToString() + ",");
                 }
 
-                streamWriter.Write(acc + ",");
+                streamWriter.Write(modelName + ",");
 
                 byte[] t = new byte[2];
                 fs.Read(t, 0, 2);
-                UInt16 lotnum = BitConverter.ToUInt16(t, 0);
+                UInt16 shutterOpenIntegrationTime = BitConverter.ToUInt16(t, 0);
                 if (aSpectraToSave >= -1)
-                    streamWriter.Write(lotnum.ToString() + ",");
+                    streamWriter.Write(shutterOpenIntegrationTime.ToString() + ",");
 
                 byte[] t2 = new byte[2];
                 fs.Read(t2, 0, 2);
-                UInt16 sampnum = BitConverter.ToUInt16(t2, 0);
+                UInt16 shutterClosedIntegrationTime = BitConverter.ToUInt16(t2, 0);
                 if (aSpectraToSave >= -1)
-                    streamWriter.Write(sampnum + ",");
+                    streamWriter.Write(shutterClosedIntegrationTime + ",");
 
-                //integration times
+                //first wavelength and wavelength count
                 fs.Seek(4, SeekOrigin.Current);
 
-                //lamp voltages
+                //C0 to C3
                 fs.Seek(16, SeekOrigin.Current);
 
                 //do the models
@@ -1200,14 +1200,14 @@ namespace DeviceDataLibrary
                         streamWriter.Write("N/A,N/A,N/A,");
                     }
 
-                    byte[] s = new byte[2];
-                    fs.Read(s, 0, 2);
-                    streamWriter.Write((int)BitConverter.ToUInt16(s, 0));
+                    byte[] lotNumber = new byte[2];
+                    fs.Read(lotNumber, 0, 2);
+                    streamWriter.Write((int)BitConverter.ToUInt16(lotNumber, 0));
                     streamWriter.Write(",");
 
-                    byte[] s2 = new byte[2];
-                    fs.Read(s2, 0, 2);
-                    streamWriter.Write((int)BitConverter.ToUInt16(s2, 0));
+                    byte[] sampleNumber = new byte[2];
+                    fs.Read(sampleNumber, 0, 2);
+                    streamWriter.Write((int)BitConverter.ToUInt16(sampleNumber, 0));
                     streamWriter.Write(",");
                     byte[] latitude = new byte[4];
                     fs.Read(latitude, 0, 4);
