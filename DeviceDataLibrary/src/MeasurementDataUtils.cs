@@ -142,7 +142,7 @@ namespace DeviceDataLibrary
             interpolatedWavelengths = new int[wavelengthCount];
             for (int i = 0; i < interpolatedWavelengths.Length; i++)
             {
-                interpolatedWavelengths[i] = (int)firstWavelength + (i * 3);
+                interpolatedWavelengths[i] = firstWavelength + (i * 3);
             }
 
             //load constants            
@@ -172,11 +172,11 @@ namespace DeviceDataLibrary
             {                
                 byte[] v4 = new byte[4];
                 fs.Read(v4, 0, v4.Length);
-                C4 = (float)BitConverter.ToSingle(v4, 0);
+                C4 = BitConverter.ToSingle(v4, 0);
 
                 byte[] v5 = new byte[4];
                 fs.Read(v5, 0, v5.Length); 
-                C5 = (float)BitConverter.ToSingle(v5, 0);
+                C5 = BitConverter.ToSingle(v5, 0);
             }
             else//else file version <=4
             {
@@ -202,11 +202,11 @@ namespace DeviceDataLibrary
         {
             if ((C5 + C4) == 0)//we use a different equation dependent on this condition
             {
-                return (float)((float)C0 + (float)(C1 * aPixel) + (float)(C2 * Math.Pow(aPixel, 2)) + (float)(C3 * Math.Pow(aPixel, 3)));
+                return (float)(C0 + (float)(C1 * aPixel) + (float)(C2 * Math.Pow(aPixel, 2)) + (float)(C3 * Math.Pow(aPixel, 3)));
             }
             else
             {
-                return (float)((float)C0 + (float)(C1 * (aPixel + 1)) + (float)(C2 * Math.Pow(aPixel + 1, 2)) + (float)(C3 * Math.Pow(aPixel + 1, 3))
+                return (float)(C0 + (float)(C1 * (aPixel + 1)) + (float)(C2 * Math.Pow(aPixel + 1, 2)) + (float)(C3 * Math.Pow(aPixel + 1, 3))
             + (float)(C4 * (Math.Pow(aPixel + 1, 4))) + (float)(C5 * (Math.Pow(aPixel + 1, 5))));
             }
 
@@ -334,11 +334,11 @@ namespace DeviceDataLibrary
             {
                 newData4 = new byte[4];
                 fs.Read(newData4, 0, 4);
-                m.C4 = (float)BitConverter.ToSingle(newData4, 0);
+                m.C4 = BitConverter.ToSingle(newData4, 0);
 
                 newData4 = new byte[4];
                 fs.Read(newData4, 0, 4);
-                m.C5 = (float)BitConverter.ToSingle(newData4, 0);
+                m.C5 = BitConverter.ToSingle(newData4, 0);
             }
             else//else file version <=4
             {
@@ -403,25 +403,25 @@ namespace DeviceDataLibrary
             }
 
             //absorbance, 2nd derivative, 1st derivative            
-            m.AbsorbanceSpectra = new float[(int)m.NumberOfWavelengths];
+            m.AbsorbanceSpectra = new float[m.NumberOfWavelengths];
             newData5 = new byte[4];
-            for (int i = 0; i < (int)m.NumberOfWavelengths; i++)
+            for (int i = 0; i < m.NumberOfWavelengths; i++)
             {
                 fs.Read(newData5, 0, 4);
                 m.AbsorbanceSpectra[i] = BitConverter.ToSingle(newData5, 0);
             }
 
-            m.SecondDerivativeSpectra = new float[(int)m.NumberOfWavelengths];
+            m.SecondDerivativeSpectra = new float[m.NumberOfWavelengths];
             newData5 = new byte[4];
-            for (int i = 0; i < (int)m.NumberOfWavelengths; i++)
+            for (int i = 0; i < m.NumberOfWavelengths; i++)
             {
                 fs.Read(newData5, 0, 4);
                 m.SecondDerivativeSpectra[i] = BitConverter.ToSingle(newData5, 0);
             }
 
-            m.FirstDerivativeSpectra = new float[(int)m.NumberOfWavelengths];
+            m.FirstDerivativeSpectra = new float[m.NumberOfWavelengths];
             newData5 = new byte[4];
-            for (int i = 0; i < (int)m.NumberOfWavelengths; i++)
+            for (int i = 0; i < m.NumberOfWavelengths; i++)
             {
                 fs.Read(newData5, 0, 4);
                 m.FirstDerivativeSpectra[i] = BitConverter.ToSingle(newData5, 0);
@@ -431,9 +431,9 @@ namespace DeviceDataLibrary
             //117 pseudo-absorbance
             if ((!(m.ModelName.Equals("Training Set")) || (m.CreatedDateTime > new DateTime(2018, 8, 21, 10, 35, 0))))
             {
-                m.TransformMacroSpectra = new float[(int)m.NumberOfWavelengths];
+                m.TransformMacroSpectra = new float[m.NumberOfWavelengths];
                 newData5 = new byte[4];
-                for (int i = 0; i < (int)m.NumberOfWavelengths; i++)
+                for (int i = 0; i < m.NumberOfWavelengths; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.TransformMacroSpectra[i] = BitConverter.ToSingle(newData5, 0);
@@ -648,14 +648,14 @@ namespace DeviceDataLibrary
 
             byte[] batterylevelCalculated = new byte[4];
             fs.Read(batterylevelCalculated, 0, 4);
-            m.BatteryLevelCalculated = (float)BitConverter.ToSingle(batterylevelCalculated, 0);
+            m.BatteryLevelCalculated = BitConverter.ToSingle(batterylevelCalculated, 0);
 
             //118 and above
             if (m.FileVersion >= 5)
             {
                 byte[] batterylevelRaw = new byte[4];
                 fs.Read(batterylevelRaw, 0, 4);
-                m.BatteryLevelRaw = (float)BitConverter.ToSingle(batterylevelRaw, 0);
+                m.BatteryLevelRaw = BitConverter.ToSingle(batterylevelRaw, 0);
             }
 
             //117 and below
@@ -664,16 +664,16 @@ namespace DeviceDataLibrary
             {
                 boardTemperatureRaw = new byte[4];
                 fs.Read(boardTemperatureRaw, 0, 4);
-                m.TemperatureRaw = (float)BitConverter.ToSingle(boardTemperatureRaw, 0);
+                m.TemperatureRaw = BitConverter.ToSingle(boardTemperatureRaw, 0);
             }
 
             byte[] lampVoltageOnAfter = new byte[4];
             fs.Read(lampVoltageOnAfter, 0, 4);
-            m.VoltageAfterTurningLampOn = (float)BitConverter.ToSingle(lampVoltageOnAfter, 0);
+            m.VoltageAfterTurningLampOn = BitConverter.ToSingle(lampVoltageOnAfter, 0);
 
             lampVoltageOnAfter = new byte[4];
             fs.Read(lampVoltageOnAfter, 0, 4);
-            m.VoltageBeforeTurningLampOff = (float)BitConverter.ToSingle(lampVoltageOnAfter, 0);
+            m.VoltageBeforeTurningLampOff = BitConverter.ToSingle(lampVoltageOnAfter, 0);
 
             //117 and lower
             byte[] boardTemperatureCalculated;
@@ -681,7 +681,7 @@ namespace DeviceDataLibrary
             {                
                 boardTemperatureCalculated = new byte[4];
                 fs.Read(boardTemperatureCalculated, 0, 4);
-                m.TemperatureCalculated = (float)BitConverter.ToSingle(boardTemperatureCalculated, 0);
+                m.TemperatureCalculated = BitConverter.ToSingle(boardTemperatureCalculated, 0);
             }
 
             //scans to average
@@ -695,24 +695,24 @@ namespace DeviceDataLibrary
                 //voltages 117-
                 byte[] lampVoltage = new byte[4];
                 fs.Read(lampVoltage, 0, 4);
-                m.LampOnShutterOpenLampVoltage = (float)BitConverter.ToSingle(lampVoltage, 0);
+                m.LampOnShutterOpenLampVoltage = BitConverter.ToSingle(lampVoltage, 0);
 
                 lampVoltage = new byte[4];
                 fs.Read(lampVoltage, 0, 4);
-                m.LampOnShutterClosedLampVoltage = (float)BitConverter.ToSingle(lampVoltage, 0);
+                m.LampOnShutterClosedLampVoltage = BitConverter.ToSingle(lampVoltage, 0);
 
                 lampVoltage = new byte[4];
                 fs.Read(lampVoltage, 0, 4);
-                m.LampOffShutterOpenLampVoltage = (float)BitConverter.ToSingle(lampVoltage, 0);
+                m.LampOffShutterOpenLampVoltage = BitConverter.ToSingle(lampVoltage, 0);
 
                 lampVoltage = new byte[4];
                 fs.Read(lampVoltage, 0, 4);
-                m.LampOffShutterClosedLampVoltage = (float)BitConverter.ToSingle(lampVoltage, 0);
+                m.LampOffShutterClosedLampVoltage = BitConverter.ToSingle(lampVoltage, 0);
 
                 //saturation
                 byte[] saturation = new byte[4];
                 fs.Read(saturation, 0, 4);
-                m.SaturationLevel = (float)BitConverter.ToSingle(saturation, 0);
+                m.SaturationLevel = BitConverter.ToSingle(saturation, 0);
 
              
             }
@@ -723,7 +723,7 @@ namespace DeviceDataLibrary
                 //temperatures 118+
                 byte[] boardTemperatureLampOnShutterOpenBefore = new byte[4];
                 fs.Read(boardTemperatureLampOnShutterOpenBefore, 0, 4);
-                m.BeforeLampOnShutterOpenBoardTemperature = (float)BitConverter.ToSingle(boardTemperatureLampOnShutterOpenBefore, 0);
+                m.BeforeLampOnShutterOpenBoardTemperature = BitConverter.ToSingle(boardTemperatureLampOnShutterOpenBefore, 0);
 
                 /* Spectrometer CCD Temperature
                  * Not Currently Used
@@ -733,76 +733,76 @@ namespace DeviceDataLibrary
 
                 byte[] spectrometerTempLampOnShutterOpenBefore = new byte[4];
                 fs.Read(spectrometerTempLampOnShutterOpenBefore, 0, 4);
-                m.BeforeLampOnShutterOpenSpectrometerTemperature = (float)BitConverter.ToSingle(spectrometerTempLampOnShutterOpenBefore, 0);
+                m.BeforeLampOnShutterOpenSpectrometerTemperature = BitConverter.ToSingle(spectrometerTempLampOnShutterOpenBefore, 0);
 
                 byte[] boardTemperatureLampOnShutterClosedBefore = new byte[4];
                 fs.Read(boardTemperatureLampOnShutterClosedBefore, 0, 4);
-                m.BeforeLampOnShutterClosedBoardTemperature = (float)BitConverter.ToSingle(boardTemperatureLampOnShutterClosedBefore, 0);
+                m.BeforeLampOnShutterClosedBoardTemperature = BitConverter.ToSingle(boardTemperatureLampOnShutterClosedBefore, 0);
 
                 byte[] spectrometerTempLampOnShutterClosedBefore = new byte[4];
                 fs.Read(spectrometerTempLampOnShutterClosedBefore, 0, 4);
-                m.BeforeLampOnShutterClosedSpectrometerTemperature = (float)BitConverter.ToSingle(spectrometerTempLampOnShutterClosedBefore, 0);
+                m.BeforeLampOnShutterClosedSpectrometerTemperature = BitConverter.ToSingle(spectrometerTempLampOnShutterClosedBefore, 0);
 
                 byte[] boardTempLampStateLampOnShutterOpenBeforeLampTurnedOff = new byte[4];
                 fs.Read(boardTempLampStateLampOnShutterOpenBeforeLampTurnedOff, 0, 4);
-                m.BeforeLampOffShutterOpenBoardTemperature = (float)BitConverter.ToSingle(boardTempLampStateLampOnShutterOpenBeforeLampTurnedOff, 0);
+                m.BeforeLampOffShutterOpenBoardTemperature = BitConverter.ToSingle(boardTempLampStateLampOnShutterOpenBeforeLampTurnedOff, 0);
 
                 byte[] spectrometerTempLampStateLampOnShutterOpenBeforeLampTurnedOff = new byte[4];
                 fs.Read(spectrometerTempLampStateLampOnShutterOpenBeforeLampTurnedOff, 0, 4);
-                m.BeforeLampOffShutterOpenSpectrometerTemperature  = (float)BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterOpenBeforeLampTurnedOff, 0);
+                m.BeforeLampOffShutterOpenSpectrometerTemperature  = BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterOpenBeforeLampTurnedOff, 0);
 
                 byte[] boardTempLampStateLampOnShutterClosedBeforeLampTurnedOff = new byte[4];
                 fs.Read(boardTempLampStateLampOnShutterClosedBeforeLampTurnedOff, 0, 4);
-                m.BeforeLampOffShutterClosedBoardTemperature= (float)BitConverter.ToSingle(boardTempLampStateLampOnShutterClosedBeforeLampTurnedOff, 0);
+                m.BeforeLampOffShutterClosedBoardTemperature= BitConverter.ToSingle(boardTempLampStateLampOnShutterClosedBeforeLampTurnedOff, 0);
 
                 byte[] spectrometerTempLampStateLampOnShutterClosedBeforeLampTurnedOff = new byte[4];
                 fs.Read(spectrometerTempLampStateLampOnShutterClosedBeforeLampTurnedOff, 0, 4);
-                m.BeforeLampOffShutterClosedSpectrometerTemperature = (float)BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterClosedBeforeLampTurnedOff, 0);
+                m.BeforeLampOffShutterClosedSpectrometerTemperature = BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterClosedBeforeLampTurnedOff, 0);
 
                 byte[] boardTempLampStateLampOnShutterOpenAfterLampTurnedOn = new byte[4];
                 fs.Read(boardTempLampStateLampOnShutterOpenAfterLampTurnedOn, 0, 4);
-                m.AfterLampOnShutterOpenBoardTemperature = (float)BitConverter.ToSingle(boardTempLampStateLampOnShutterOpenAfterLampTurnedOn, 0);
+                m.AfterLampOnShutterOpenBoardTemperature = BitConverter.ToSingle(boardTempLampStateLampOnShutterOpenAfterLampTurnedOn, 0);
 
                 byte[] spectrometerTempLampStateLampOnShutterOpenAfterLampTurnedOn = new byte[4];
                 fs.Read(spectrometerTempLampStateLampOnShutterOpenAfterLampTurnedOn, 0, 4);
-                m.AfterLampOnShutterOpenSpectrometerTemperature = (float)BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterOpenAfterLampTurnedOn, 0);
+                m.AfterLampOnShutterOpenSpectrometerTemperature = BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterOpenAfterLampTurnedOn, 0);
 
                 byte[] boardTempLampStateLampOnShutterClosedAfterLampTurnedOn = new byte[4];
                 fs.Read(boardTempLampStateLampOnShutterClosedAfterLampTurnedOn, 0, 4);
-                m.AfterLampOnShutterClosedBoardTemperature = (float)BitConverter.ToSingle(boardTempLampStateLampOnShutterClosedAfterLampTurnedOn, 0);
+                m.AfterLampOnShutterClosedBoardTemperature = BitConverter.ToSingle(boardTempLampStateLampOnShutterClosedAfterLampTurnedOn, 0);
 
                 byte[] spectrometerTempLampStateLampOnShutterClosedAfterLampTurnedOn = new byte[4];
                 fs.Read(spectrometerTempLampStateLampOnShutterClosedAfterLampTurnedOn, 0, 4);
-                m.AfterLampOnShutterClosedSpectrometerTemperature = (float)BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterClosedAfterLampTurnedOn, 0);
+                m.AfterLampOnShutterClosedSpectrometerTemperature = BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterClosedAfterLampTurnedOn, 0);
 
                 byte[] boardTempLampStateLampOnShutterOpenAfterLampTurnedOff = new byte[4];
                 fs.Read(boardTempLampStateLampOnShutterOpenAfterLampTurnedOff, 0, 4);
-                m.AfterLampOffShutterOpenBoardTemperature = (float)BitConverter.ToSingle(boardTempLampStateLampOnShutterOpenAfterLampTurnedOff, 0);
+                m.AfterLampOffShutterOpenBoardTemperature = BitConverter.ToSingle(boardTempLampStateLampOnShutterOpenAfterLampTurnedOff, 0);
 
                 byte[] spectrometerTempLampStateLampOnShutterOpenAfterLampTurnedOff = new byte[4];
                 fs.Read(spectrometerTempLampStateLampOnShutterOpenAfterLampTurnedOff, 0, 4);
-                m.AfterLampOffShutterOpenSpectrometerTemperature = (float)BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterOpenAfterLampTurnedOff, 0);
+                m.AfterLampOffShutterOpenSpectrometerTemperature = BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterOpenAfterLampTurnedOff, 0);
 
                 byte[] boardTempLampStateLampOnShutterClosedAfterLampTurnedOff = new byte[4];
                 fs.Read(boardTempLampStateLampOnShutterClosedAfterLampTurnedOff, 0, 4);
-                m.AfterLampOffShutterClosedBoardTemperature = (float)BitConverter.ToSingle(boardTempLampStateLampOnShutterClosedAfterLampTurnedOff, 0);
+                m.AfterLampOffShutterClosedBoardTemperature = BitConverter.ToSingle(boardTempLampStateLampOnShutterClosedAfterLampTurnedOff, 0);
 
                 byte[] spectrometerTempLampStateLampOnShutterClosedAfterLampTurnedOff = new byte[4];
                 fs.Read(spectrometerTempLampStateLampOnShutterClosedAfterLampTurnedOff, 0, 4);
-                m.AfterLampOffShutterClosedSpectrometerTemperature = (float)BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterClosedAfterLampTurnedOff, 0);
+                m.AfterLampOffShutterClosedSpectrometerTemperature = BitConverter.ToSingle(spectrometerTempLampStateLampOnShutterClosedAfterLampTurnedOff, 0);
 
                 //192-
                 if (m.FileVersion < 6)
                 {
                     byte[] saturation = new byte[4];
                     fs.Read(saturation, 0, 4);
-                    m.SaturationLevel = (float)BitConverter.ToSingle(saturation, 0);
+                    m.SaturationLevel = BitConverter.ToSingle(saturation, 0);
                 }
                 else
                 {
                     byte[] SNR = new byte[4];
                     fs.Read(SNR, 0, 4);
-                    m.LampVoltageSNR = (float)BitConverter.ToSingle(SNR, 0);                            
+                    m.LampVoltageSNR = BitConverter.ToSingle(SNR, 0);                            
                 }
             }
 
@@ -810,8 +810,7 @@ namespace DeviceDataLibrary
             * True: no unexpected oscillations
             * False: Unexpected lamp oscillations
             */            
-            int state = fs.ReadByte();
-            m.LampStability = (byte)state;
+            m.LampStability = (byte)fs.ReadByte();
 
             int softwareVersionLen = fs.ReadByte();
             if (softwareVersionLen > 0)
@@ -829,7 +828,7 @@ namespace DeviceDataLibrary
                 //Zero Level
                 byte[] zeroLevelCounts = new byte[4];
                 fs.Read(zeroLevelCounts, 0, 4);
-                m.ZeroLevel = (float)BitConverter.ToSingle(zeroLevelCounts, 0);
+                m.ZeroLevel = BitConverter.ToSingle(zeroLevelCounts, 0);
 
                 /*
                  * Hunt 
@@ -843,11 +842,11 @@ namespace DeviceDataLibrary
                 //shutter open hunt
                 byte[] openHuntSlope = new byte[4];
                 fs.Read(openHuntSlope, 0, 4);
-                m.ShutterOpenSlope = (float)BitConverter.ToSingle(openHuntSlope, 0);
+                m.ShutterOpenSlope = BitConverter.ToSingle(openHuntSlope, 0);
 
                 byte[] openHuntR2 = new byte[4];
                 fs.Read(openHuntR2, 0, 4);
-                m.ShutterOpenSlopeR2 = (float)BitConverter.ToSingle(openHuntR2, 0);
+                m.ShutterOpenSlopeR2 = BitConverter.ToSingle(openHuntR2, 0);
 
                 //hunt shutter open int
                 int count = (byte)fs.ReadByte();                
@@ -864,11 +863,11 @@ namespace DeviceDataLibrary
                 //shutter closed hunt
                 byte[] closedHuntSlope = new byte[4];
                 fs.Read(closedHuntSlope, 0, 4);
-                m.ShutterClosedSlope = (float)BitConverter.ToSingle(closedHuntSlope, 0);
+                m.ShutterClosedSlope = BitConverter.ToSingle(closedHuntSlope, 0);
 
                 byte[] closedHuntR2 = new byte[4];
                 fs.Read(closedHuntR2, 0, 4);
-                m.ShutterClosedSlopeR2 = (float)BitConverter.ToSingle(closedHuntR2, 0);
+                m.ShutterClosedSlopeR2 = BitConverter.ToSingle(closedHuntR2, 0);
 
                 //hunt shutter closed
                 int count2 = (byte)fs.ReadByte();
@@ -910,7 +909,7 @@ namespace DeviceDataLibrary
             m.NativeWavelengths = new float[SPECTROMETER_PIXEL_COUNT];
             for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
             {
-                m.NativeWavelengths[i] = pixelWavelength((float)i, m);
+                m.NativeWavelengths[i] = pixelWavelength(i, m);
             }
             return m;
         }
@@ -926,11 +925,11 @@ namespace DeviceDataLibrary
         {
             if ((aMeasurement.C5 + aMeasurement.C4) == 0)//we use a different equation dependent on this condition
             {
-                return (float)((float)aMeasurement.C0 + (float)(aMeasurement.C1 * (float)aPixel) + (float)(aMeasurement.C2 * Math.Pow(aPixel, 2)) + (float)(aMeasurement.C3 * Math.Pow(aPixel, 3)));
+                return (float)(aMeasurement.C0 + (float)(aMeasurement.C1 * aPixel) + (float)(aMeasurement.C2 * Math.Pow(aPixel, 2)) + (float)(aMeasurement.C3 * Math.Pow(aPixel, 3)));
             }
             else
             {
-                return (float)((float)aMeasurement.C0 + (float)(aMeasurement.C1 * (float)(aPixel + 1)) + (float)(aMeasurement.C2 * Math.Pow((aPixel + 1), 2)) + (float)(aMeasurement.C3 * Math.Pow((aPixel + 1), 3))
+                return (float)(aMeasurement.C0 + (float)(aMeasurement.C1 * (aPixel + 1)) + (float)(aMeasurement.C2 * Math.Pow((aPixel + 1), 2)) + (float)(aMeasurement.C3 * Math.Pow((aPixel + 1), 3))
             + (float)(aMeasurement.C4 * (Math.Pow((aPixel + 1), 4))) + (float)(aMeasurement.C5 * (Math.Pow((aPixel + 1), 5))));
             }
         }
@@ -1121,7 +1120,6 @@ namespace DeviceDataLibrary
 
                 long longValue = 0;
                 DateTime dt = new DateTime();
-                FileInfo ifi;
                 try
                 {
                     longValue = BitConverter.ToInt64(timestamp, 0);
@@ -1135,8 +1133,7 @@ namespace DeviceDataLibrary
                 }
                 catch
                 {
-                    ifi = new FileInfo(aFilename);
-                    streamWriter.Write(ifi.LastWriteTime.ToString() + ",");
+                    streamWriter.Write(new FileInfo(aFilename).LastWriteTime.ToString() + ",");
                 }
 
                 streamWriter.Write(modelName + ",");
@@ -1168,7 +1165,7 @@ namespace DeviceDataLibrary
                     //interpolated spectra                    
                     fs.Seek(sizeof(float) * interpolatedWavelengths.Length * 3, SeekOrigin.Current);
 
-                    int count = (int)fs.ReadByte();
+                    int count = fs.ReadByte();
                     for (int i = 0; i < count; i++)
                     {
                         try
@@ -1182,11 +1179,11 @@ namespace DeviceDataLibrary
 
                             byte[] newData2 = new byte[4];
                             fs.Read(newData2, 0, 4);
-                            streamWriter.Write((float)BitConverter.ToSingle(newData2, 0));
+                            streamWriter.Write(BitConverter.ToSingle(newData2, 0));
                             streamWriter.Write(",");
 
                             fs.Read(newData2, 0, 4);
-                            streamWriter.Write((float)BitConverter.ToSingle(newData2, 0));
+                            streamWriter.Write(BitConverter.ToSingle(newData2, 0));
                             streamWriter.Write(",");
                         }
                         catch (Exception ex) { streamWriter.Write("NaN,NaN,NaN,"); }
@@ -1202,12 +1199,12 @@ namespace DeviceDataLibrary
 
                     byte[] lotNumber = new byte[2];
                     fs.Read(lotNumber, 0, 2);
-                    streamWriter.Write((int)BitConverter.ToUInt16(lotNumber, 0));
+                    streamWriter.Write(BitConverter.ToUInt16(lotNumber, 0));
                     streamWriter.Write(",");
 
                     byte[] sampleNumber = new byte[2];
                     fs.Read(sampleNumber, 0, 2);
-                    streamWriter.Write((int)BitConverter.ToUInt16(sampleNumber, 0));
+                    streamWriter.Write(BitConverter.ToUInt16(sampleNumber, 0));
                     streamWriter.Write(",");
                     byte[] latitude = new byte[4];
                     fs.Read(latitude, 0, 4);
@@ -1268,7 +1265,7 @@ namespace DeviceDataLibrary
                         {
                             byte[] battery = new byte[4];
                             fs.Read(battery, 0, 4);
-                            calcBatt = (float)BitConverter.ToSingle(battery, 0);
+                            calcBatt = BitConverter.ToSingle(battery, 0);
                             streamWriter.Write(calcBatt.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1281,7 +1278,7 @@ namespace DeviceDataLibrary
 
                             byte[] battery = new byte[4];
                             fs.Read(battery, 0, 4);
-                            rawBatt = (float)BitConverter.ToSingle(battery, 0);
+                            rawBatt = BitConverter.ToSingle(battery, 0);
                             streamWriter.Write(rawBatt.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1304,7 +1301,7 @@ namespace DeviceDataLibrary
                             byte[] battery = new byte[4];
                             fs.Read(battery, 0, 4);
                             float temp2;
-                            temp2 = (float)BitConverter.ToSingle(battery, 0);
+                            temp2 = BitConverter.ToSingle(battery, 0);
                             streamWriter.Write(temp2.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1337,7 +1334,7 @@ namespace DeviceDataLibrary
                         try
                         {
                             fs.Read(zVoltage, 0, 4);
-                            temp = (float)BitConverter.ToSingle(zVoltage, 0);                            
+                            temp = BitConverter.ToSingle(zVoltage, 0);                            
                             streamWriter.Write(temp.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1349,7 +1346,7 @@ namespace DeviceDataLibrary
                         try
                         {
                             fs.Read(zVoltage, 0, 4);
-                            temp = (float)BitConverter.ToSingle(zVoltage, 0);                           
+                            temp = BitConverter.ToSingle(zVoltage, 0);                           
                             streamWriter.Write(temp.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1361,7 +1358,7 @@ namespace DeviceDataLibrary
                         try
                         {
                             fs.Read(zVoltage, 0, 4);
-                            temp = (float)BitConverter.ToSingle(zVoltage, 0);                            
+                            temp = BitConverter.ToSingle(zVoltage, 0);                            
                             streamWriter.Write(temp.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1373,7 +1370,7 @@ namespace DeviceDataLibrary
                         try
                         {
                             fs.Read(zVoltage, 0, 4);
-                            temp = (float)BitConverter.ToSingle(zVoltage, 0);
+                            temp = BitConverter.ToSingle(zVoltage, 0);
                             streamWriter.Write(temp.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1385,7 +1382,7 @@ namespace DeviceDataLibrary
                         try
                         {
                             fs.Read(zVoltage, 0, 4);
-                            temp = (float)BitConverter.ToSingle(zVoltage, 0);
+                            temp = BitConverter.ToSingle(zVoltage, 0);
                             streamWriter.Write(temp.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1397,7 +1394,7 @@ namespace DeviceDataLibrary
                         try
                         {
                             fs.Read(zVoltage, 0, 4);
-                            temp = (float)BitConverter.ToSingle(zVoltage, 0);
+                            temp = BitConverter.ToSingle(zVoltage, 0);
                             streamWriter.Write(temp.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1409,7 +1406,7 @@ namespace DeviceDataLibrary
                         try
                         {
                             fs.Read(saturation, 0, 4);
-                            float temp2 = (float)BitConverter.ToSingle(saturation, 0);                            
+                            float temp2 = BitConverter.ToSingle(saturation, 0);                            
                             streamWriter.Write(temp2.ToString("0.00000"));
                             streamWriter.Write(",");
                         }
@@ -1439,13 +1436,13 @@ namespace DeviceDataLibrary
                     {
                         // RAW .. 8Bit + interpolated
                         fs.Seek(256 * 4 * 5, SeekOrigin.Current);
-                        fs.Seek((int)(sizeof(float) * interpolatedWavelengths.Length), SeekOrigin.Current);
+                        fs.Seek(sizeof(float) * interpolatedWavelengths.Length, SeekOrigin.Current);
                     }
                     else if (aSpectraToSave == (int)ScanTypes.Interpolated1stDerivativeAbsorbanceSpectra)
                     {
                         // RAW .. 8Bit + interpolated x2
                         fs.Seek(256 * 4 * 5, SeekOrigin.Current);
-                        fs.Seek((int)(sizeof(float) * interpolatedWavelengths.Length * 2), SeekOrigin.Current);
+                        fs.Seek(sizeof(float) * interpolatedWavelengths.Length * 2, SeekOrigin.Current);
                     }
                     else if (aSpectraToSave == (int)ScanTypes.InterpolatedAbsorbanceSpectra)
                     {

@@ -166,7 +166,7 @@ namespace DeviceDataLibrary
                         {
                             baz_space = sizeOfPixel(C0, C1, C2, C3, C4, C5, j);
             
-                            baz_ = spectrometerWavelengths[(int)j];
+                            baz_ = spectrometerWavelengths[j];
                             left_baz_range = baz_ - baz_space/2;
                             right_baz_range = baz_ + baz_space/2;
             
@@ -199,19 +199,19 @@ namespace DeviceDataLibrary
                 if (indexesOfPixelsCloseToeachBucket[i] - 1 >= 0 && indexesOfPixelsCloseToeachBucket[i] + 1 <= 255)
                 {
                     interpolatedDerivativeAbsorbanceSpectra[i] = smoothedDerivativeAbsorbanceSpectra[indexesOfPixelsCloseToeachBucket[i] - 1] * previousBucketWeightArray[i]+
-                    smoothedDerivativeAbsorbanceSpectra[(int)indexesOfPixelsCloseToeachBucket[i]] * currentBucketWeightArray[i]+
+                    smoothedDerivativeAbsorbanceSpectra[indexesOfPixelsCloseToeachBucket[i]] * currentBucketWeightArray[i]+
                     smoothedDerivativeAbsorbanceSpectra[indexesOfPixelsCloseToeachBucket[i] + 1] * followingBucketWeight[i];
                 }
                 
                 else if (indexesOfPixelsCloseToeachBucket[i] - 1 >= 0 && indexesOfPixelsCloseToeachBucket[i] + 1 > 255 )
                 {
                     interpolatedDerivativeAbsorbanceSpectra[i] = smoothedDerivativeAbsorbanceSpectra[indexesOfPixelsCloseToeachBucket[i] - 1] * previousBucketWeightArray[i] +
-                   smoothedDerivativeAbsorbanceSpectra[(int)indexesOfPixelsCloseToeachBucket[i]] * currentBucketWeightArray[i]    ;
+                   smoothedDerivativeAbsorbanceSpectra[indexesOfPixelsCloseToeachBucket[i]] * currentBucketWeightArray[i]    ;
                                        
                 }
                 else if(indexesOfPixelsCloseToeachBucket[i] - 1 < 0 )
                 {                
-                    interpolatedDerivativeAbsorbanceSpectra[i] = smoothedDerivativeAbsorbanceSpectra[(int)indexesOfPixelsCloseToeachBucket[i]] * currentBucketWeightArray[i] +
+                    interpolatedDerivativeAbsorbanceSpectra[i] = smoothedDerivativeAbsorbanceSpectra[indexesOfPixelsCloseToeachBucket[i]] * currentBucketWeightArray[i] +
                    smoothedDerivativeAbsorbanceSpectra[indexesOfPixelsCloseToeachBucket[i] + 1] * followingBucketWeight[i];
                 }
                 if (interpolatedDerivativeAbsorbanceSpectra[i] != interpolatedDerivativeAbsorbanceSpectra[i])
