@@ -348,33 +348,33 @@ namespace DeviceDataLibrary
             }
 
             //spectra counts, raw spectra, reflectance, absorbance
-            m.LampOnShutterClosedSpectra = new float[256];
+            m.LampOnShutterClosedSpectra = new float[SPECTROMETER_PIXEL_COUNT];
             byte[] newData5 = new byte[4];
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
             {
                 fs.Read(newData5, 0, 4);
                 m.LampOnShutterClosedSpectra[i] = BitConverter.ToSingle(newData5, 0);
             }
 
-            m.LampOnShutterOpenSpectra = new float[256];
+            m.LampOnShutterOpenSpectra = new float[SPECTROMETER_PIXEL_COUNT];
             newData5 = new byte[4];
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
             {
                 fs.Read(newData5, 0, 4);
                 m.LampOnShutterOpenSpectra[i] = BitConverter.ToSingle(newData5, 0);
             }
 
-            m.LampOffShutterClosedSpectra = new float[256];
+            m.LampOffShutterClosedSpectra = new float[SPECTROMETER_PIXEL_COUNT];
             newData5 = new byte[4];
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
             {
                 fs.Read(newData5, 0, 4);
                 m.LampOffShutterClosedSpectra[i] = BitConverter.ToSingle(newData5, 0);
             }
 
-            m.LampOffShutterOpenSpectra = new float[256];
+            m.LampOffShutterOpenSpectra = new float[SPECTROMETER_PIXEL_COUNT];
             newData5 = new byte[4];
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
             {
                 fs.Read(newData5, 0, 4);
                 m.LampOffShutterOpenSpectra[i] = BitConverter.ToSingle(newData5, 0);
@@ -383,9 +383,9 @@ namespace DeviceDataLibrary
             //reflectance spectra
             if (m.FileVersion >= 9)
             {
-                m.ReflectanceSpectra = new float[256];
+                m.ReflectanceSpectra = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.ReflectanceSpectra[i] = BitConverter.ToSingle(newData5, 0);
@@ -393,9 +393,9 @@ namespace DeviceDataLibrary
             }
             else
             {
-                m.ReflectanceSpectra = new float[256];
+                m.ReflectanceSpectra = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.ReflectanceSpectra[i] = (float)((1d / Math.Pow(10, BitConverter.ToSingle(newData5, 0))));
@@ -443,65 +443,65 @@ namespace DeviceDataLibrary
             //lookup spectra and hunt coefficients
             if (m.FileVersion >= 7)
             {
-                m.NormalizedShutterClosedSpectra = new float[256];
+                m.NormalizedShutterClosedSpectra = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.NormalizedShutterClosedSpectra[i] = BitConverter.ToSingle(newData5, 0);
                 }
 
-                m.NormalizedShutterOpenSpectra = new float[256];
+                m.NormalizedShutterOpenSpectra = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.NormalizedShutterOpenSpectra[i] = BitConverter.ToSingle(newData5, 0);
                 }
 
-                m.LinearHuntShutterClosedPixelSlopes = new float[256];
+                m.LinearHuntShutterClosedPixelSlopes = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.LinearHuntShutterClosedPixelSlopes[i] = BitConverter.ToSingle(newData5, 0);
                 }
 
-                m.LinearHuntShutterClosedPixelIntercepts = new float[256];
+                m.LinearHuntShutterClosedPixelIntercepts = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.LinearHuntShutterClosedPixelIntercepts[i] = BitConverter.ToSingle(newData5, 0);
                 }
 
-                m.LinearHuntShutterClosedPixelR2s = new float[256];
+                m.LinearHuntShutterClosedPixelR2s = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.LinearHuntShutterClosedPixelR2s[i] = BitConverter.ToSingle(newData5, 0);
                 }
 
-                m.LinearHuntShutterOpenPixelSlopes = new float[256];
+                m.LinearHuntShutterOpenPixelSlopes = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.LinearHuntShutterOpenPixelSlopes[i] = BitConverter.ToSingle(newData5, 0);
                 }
 
-                m.LinearHuntShutterOpenPixelIntercepts = new float[256];
+                m.LinearHuntShutterOpenPixelIntercepts = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.LinearHuntShutterOpenPixelIntercepts[i] = BitConverter.ToSingle(newData5, 0);
                 }
 
-                m.LinearHuntShutterOpenPixelR2s = new float[256];
+                m.LinearHuntShutterOpenPixelR2s = new float[SPECTROMETER_PIXEL_COUNT];
                 newData5 = new byte[4];
-                for (int i = 0; i < 256; i++)
+                for (int i = 0; i < SPECTROMETER_PIXEL_COUNT; i++)
                 {
                     fs.Read(newData5, 0, 4);
                     m.LinearHuntShutterOpenPixelR2s[i] = BitConverter.ToSingle(newData5, 0);
@@ -1160,7 +1160,7 @@ namespace DeviceDataLibrary
                 if (aSpectraToSave < 0)
                 {
                     //spectra
-                    fs.Seek(256 * 4 * 5, SeekOrigin.Current);
+                    fs.Seek(SPECTROMETER_PIXEL_COUNT * 4 * 5, SeekOrigin.Current);
 
                     //interpolated spectra                    
                     fs.Seek(sizeof(float) * interpolatedWavelengths.Length * 3, SeekOrigin.Current);
@@ -1435,26 +1435,26 @@ namespace DeviceDataLibrary
                     if (aSpectraToSave == (int)ScanTypes.Interpolated2ndDerivativeAbsorbanceSpectra)
                     {
                         // RAW .. 8Bit + interpolated
-                        fs.Seek(256 * 4 * 5, SeekOrigin.Current);
+                        fs.Seek(SPECTROMETER_PIXEL_COUNT * 4 * 5, SeekOrigin.Current);
                         fs.Seek(sizeof(float) * interpolatedWavelengths.Length, SeekOrigin.Current);
                     }
                     else if (aSpectraToSave == (int)ScanTypes.Interpolated1stDerivativeAbsorbanceSpectra)
                     {
                         // RAW .. 8Bit + interpolated x2
-                        fs.Seek(256 * 4 * 5, SeekOrigin.Current);
+                        fs.Seek(SPECTROMETER_PIXEL_COUNT * 4 * 5, SeekOrigin.Current);
                         fs.Seek(sizeof(float) * interpolatedWavelengths.Length * 2, SeekOrigin.Current);
                     }
                     else if (aSpectraToSave == (int)ScanTypes.InterpolatedAbsorbanceSpectra)
                     {
                         // RAW .. 8Bit, the absorbance comes first of the interpolated
-                        fs.Seek(256 * 4 * 5, SeekOrigin.Current);
+                        fs.Seek(SPECTROMETER_PIXEL_COUNT * 4 * 5, SeekOrigin.Current);
                     }
                     else
                     {
                         fs.Seek(1024 * aSpectraToSave, SeekOrigin.Current);
                     }
 
-                    int len32bit = 256;
+                    int len32bit = SPECTROMETER_PIXEL_COUNT;
                     if (aSpectraToSave >= 5)//interpolated
                         len32bit = interpolatedWavelengths.Length;
 
