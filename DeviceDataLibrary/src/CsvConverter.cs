@@ -6,7 +6,7 @@ using System.Globalization;
 namespace DeviceDataLibrary
 {
     /// <summary>
-    /// Converts the csv file to desired data types.
+    /// Converts a measurement's arrays to comma separated text, one line per inner array.
     /// </summary>
     public class CsvConverter : TypeConverter
     {
