@@ -96,8 +96,8 @@ namespace DeviceDataLibrary
                 if (r != 0) return r;
             }
             // If all the nonzero digits match, the string with more zeroes is smaller
-            int z1 = e1 - start1;
-            int z2 = e2 - start2;
+            int z1 = nzStart1 - start1;
+            int z2 = nzStart2 - start2;
             if (z1 == z2) return 0;
             if (z1 > z2) return -1;
             return 1;
