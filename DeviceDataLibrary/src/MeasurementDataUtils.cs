@@ -230,7 +230,6 @@ namespace DeviceDataLibrary
                 using (FileStream fs = File.Open(aFilename, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     m = LoadMeasurement(Path.GetFileName(aFilename), fs, 0);
-                    fs.Close();
                 }
             }
             catch
